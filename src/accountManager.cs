@@ -2,12 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 
-public class accountManager : MonoBehaviour {
+public partial class accountManager : MonoBehaviour {
 
-    public Text login;
-    public Text pass;
     public GameObject loginPan;
     public GameObject loading_Screen;
     public Text log_text;
