@@ -184,6 +184,7 @@ public class GameManager : MonoBehaviour
         sfxs[5].Play();
         sfxs[2].Play();
         coin += Reward;
+        _post();
         levelUp.SetActive(false);
         bg.SetActive(true);
     }

@@ -51,6 +51,6 @@ public class language : MonoBehaviour
             lvls[0].text = "НОВЫЙ УРОВЕНЬ!";
             lvls[1].text = "Получить";
         }
-        PlayerPrefs.SetInt("lang", refreg);
+        PlayerPrefs.SetInt("lang", 1 - refreg);
     }
 }
