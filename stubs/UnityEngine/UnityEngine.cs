@@ -205,9 +205,9 @@ namespace UnityEngine
 
     public class AudioSource : Component
     {
-        public bool mute, isPlaying;
-        public void Play() => isPlaying = true;
-        public void Pause() => isPlaying = false;
+        public bool mute;
+        public void Play() { }
+        public void Pause() { }
     }
 
     public class Animator : Component
