@@ -34,6 +34,7 @@ public static class GameServer
                 var form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
                 string path = Uri.UnescapeDataString(context.Request.Url.AbsolutePath), login = form["login"] ?? "", answer = null;
                 string[] account, parts = path.Split('/');
+                int value = parts.Length == 3 ? Array.IndexOf(values, parts[2]) : -1;
                 if (path == "/user.php")
                 {
                     if (accounts.TryGetValue(login, out account)) answer = account[1] == form["pass"] ? "accounted" : "yet";
@@ -50,8 +51,8 @@ public static class GameServer
                     account[4] = form["lvl"];
                     answer = "saved";
                 }
-                else if (parts.Length == 3 && accounts.TryGetValue(parts[1], out account) && Array.IndexOf(values, parts[2]) >= 0)
-                    answer = account[2 + Array.IndexOf(values, parts[2])];
+                else if (value >= 0 && accounts.TryGetValue(parts[1], out account))
+                    answer = account[2 + value];
                 if (answer != null && path.EndsWith(".php")) File.WriteAllLines(file, accounts.Values.Select(a => string.Join('\t', a)));
                 if (answer == "") answer = null;
                 context.Response.StatusCode = answer == null ? 404 : 200;
