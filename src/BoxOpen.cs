@@ -309,11 +309,11 @@ public class BoxOpen : MonoBehaviour
     {
         if(indx == 2)
         {
-            randCard = Random.Range(0, 17);
+            randCard = Random.Range(0, 18);
         }else 
         if (indx == 3)
         {
-            randCard = Random.Range(14, 17);
+            randCard = Random.Range(14, 18);
         }
         else
         if (indx == 4)
@@ -328,7 +328,7 @@ public class BoxOpen : MonoBehaviour
         else
         if (indx == 6)
         {
-            randCard = Random.Range(12, 17);
+            randCard = Random.Range(12, 18);
         }
         imgCard.sprite = inv.heroes[randCard];
         nameCard.text = inv.heroes[randCard].name;
@@ -406,6 +406,7 @@ public class BoxOpen : MonoBehaviour
                 WinGem.SetActive(false);
                 WinCard.SetActive(false);
                 WinCoin.SetActive(false);
+                Particle.SetActive(false);
 
                 _time = 0;
             }

@@ -106,6 +106,7 @@ public partial class accountManager : MonoBehaviour {
             } else
             {
             loading_Screen.SetActive(false);
+            gameManager.showMessage(www.error);
         }
     }
 
@@ -137,14 +138,17 @@ public partial class accountManager : MonoBehaviour {
     {
         WWW www = new WWW("http://game-server.example/" + login.text + "/coin.txt");
         yield return www;
+        if (!loaded(www)) yield break;
         gameManager.coin = int.Parse(www.text);
 
         www = new WWW("http://game-server.example/" + login.text + "/gem.txt");
         yield return www;
+        if (!loaded(www)) yield break;
         gameManager.gem = int.Parse(www.text);
 
         www = new WWW("http://game-server.example/" + login.text + "/lvl.txt");
         yield return www;
+        if (!loaded(www)) yield break;
         btns[0].interactable = false;
         btns[1].interactable = true;
         gameManager.level = int.Parse(www.text);
@@ -156,5 +160,13 @@ public partial class accountManager : MonoBehaviour {
         gameManager.showMessage("Welcome <color=cyan> " + login.text + "</color>");
         StartCoroutine(saver());
 
+    }
+
+    bool loaded(WWW www)
+    {
+        if (int.TryParse(www.text, out int value)) return true;
+        loading_Screen.SetActive(false);
+        gameManager.showMessage("Could not load the account!");
+        return false;
     }
 }

@@ -18,7 +18,7 @@ public class dailyReward : MonoBehaviour
     void Start()
     {
         DateTime m = DateTime.Now;
-        today = m.Day;
+        today = m.Year * 10000 + m.Month * 100 + m.Day;
 
         print(today);
         getData();

@@ -70,7 +70,7 @@ public class AccountTests
     }
 
     [Fact]
-    public void RefusesShortNamesWrongPasswordsAndOffline()
+    public async Task RefusesShortNamesWrongPasswordsAnAccountWithNothingSavedAndOffline()
     {
         Game.Install(offline: false);
         Game.Start();
@@ -82,6 +82,11 @@ public class AccountTests
         Assert.Contains("GameManager.msg: Wrong password or such an account already exists!", screen);
         Assert.Contains("accountManager.loading_Screen hidden", screen);
         Assert.Equal(0, Game.Manager.coin);
+
+        await server.PostAsync("user.php", new FormUrlEncodedContent(new Dictionary<string, string> { ["login"] = "cat", ["pass"] = "secret" }));
+        screen = SignIn("cat", "secret");
+        Assert.Contains("GameManager.msg: Could not load the account!", screen);
+        Assert.Contains("accountManager.loading_Screen hidden", screen);
 
         Environment.SetEnvironmentVariable("OFFLINE", "1");
         Assert.Contains("GameManager.msg: You are offline!", SignIn("ann", "secret"));
