@@ -36,7 +36,7 @@ public class BoxOpen : MonoBehaviour
     public Text nameCard;
     public Image imgCard;
 
-    int _time;
+    int cardsOpened;
 
     public Text FreeText;
     public GameObject clockImg;
@@ -397,7 +397,7 @@ public class BoxOpen : MonoBehaviour
     {
         if (indx == 4 || indx == 5 || indx == 6)
         {
-            if (_time == indx)
+            if (cardsOpened == indx)
             {
                 gameManager.sfxs[0].Play();
                 Optimize[0].SetActive(true);
@@ -408,13 +408,13 @@ public class BoxOpen : MonoBehaviour
                 WinCoin.SetActive(false);
                 Particle.SetActive(false);
 
-                _time = 0;
+                cardsOpened = 0;
             }
             else
             {
                 WinCard.SetActive(false);
                 OpenCard();
-                _time++;
+                cardsOpened++;
             }
         }
         else

@@ -16,7 +16,7 @@ public class Inventory : MonoBehaviour
     public Image ImageS;
 
     int pricetoSell;
-    int matcher; 
+    int sellIndex; 
     public void _save()
     {
         for (int m = 0; m <= 17; m++)
@@ -75,7 +75,7 @@ public class Inventory : MonoBehaviour
     public void SellHero(int index)
     {
         manager.sfxs[5].Play();
-        matcher = index;
+        sellIndex = index;
         captionS.text = "Sell " + heroes[index].name;
         switch (index)
         {
@@ -287,7 +287,7 @@ public class Inventory : MonoBehaviour
         manager.sfxs[3].Play();
         SellWindow.SetActive(false);
         manager.coin += pricetoSell;
-        count[matcher] = 0;
+        count[sellIndex] = 0;
         manager._post();
         _save();
     }

@@ -12,22 +12,22 @@ public class coinFlip : MonoBehaviour
 
     public GameObject mainAnims;
     public Text chanceText;
-    int realtimeBet;
+    int currentBet;
     public int coinflipChance = 15;
 
     public void betCoin(int count)
     {
-        realtimeBet = count * 10;
+        currentBet = count * 10;
 
-        if (realtimeBet == 5000 || realtimeBet == 15000)
+        if (currentBet == 5000 || currentBet == 15000)
         {
             if (gameManager.level >= 4)
             {
-                if (gameManager.coin >= realtimeBet)
+                if (gameManager.coin >= currentBet)
                 {
                     mainAnims.GetComponent<Animator>().SetTrigger("flip");
                     StartCoroutine("betCoinIE");
-                    gameManager.coin -= realtimeBet;
+                    gameManager.coin -= currentBet;
                     gameManager._post();
 
                 }
@@ -39,11 +39,11 @@ public class coinFlip : MonoBehaviour
         }
         else
         {
-            if (gameManager.coin >= realtimeBet)
+            if (gameManager.coin >= currentBet)
             {
                 mainAnims.GetComponent<Animator>().SetTrigger("flip");
                 StartCoroutine("betCoinIE");
-                gameManager.coin -= realtimeBet;
+                gameManager.coin -= currentBet;
                 gameManager._post();
 
             }
@@ -54,12 +54,12 @@ public class coinFlip : MonoBehaviour
     {
         if (gameManager.level >= 8)
         {
-            realtimeBet = count * 10;
-            if (gameManager.gem >= realtimeBet)
+            currentBet = count * 10;
+            if (gameManager.gem >= currentBet)
             {
                 mainAnims.GetComponent<Animator>().SetTrigger("flip");
                 StartCoroutine("betGemIE");
-                gameManager.gem -= realtimeBet;
+                gameManager.gem -= currentBet;
                 gameManager._post();
 
             }
@@ -77,51 +77,51 @@ public class coinFlip : MonoBehaviour
 
     IEnumerator betCoinIE()
     {
-        int realtime = realtimeBet / 10;
-        realtime *= coinflipChance; // Count of coinflip chance
+        int winnings = currentBet / 10;
+        winnings *= coinflipChance; // Count of coinflip chance
         getChance();
         yield return new WaitForSeconds(1.31f);
-        int randx = Random.Range(1, 3);
+        int side = Random.Range(1, 3);
 
-        if (randx == 1)
+        if (side == 1)
         {
 
             coin.sprite = sprites[0];
 
-            gameManager.coin += realtime;
-            gameManager.showMessage("You won <color=yellow>" + realtime.ToString() + "</color> coins!");
+            gameManager.coin += winnings;
+            gameManager.showMessage("You won <color=yellow>" + winnings.ToString() + "</color> coins!");
         }
-        else if (randx >= 2)
+        else if (side >= 2)
         {
             coin.sprite = sprites[1];
-            gameManager.showMessage("You lost <color=yellow>" + realtimeBet.ToString() + "</color> coins!");
+            gameManager.showMessage("You lost <color=yellow>" + currentBet.ToString() + "</color> coins!");
         }
-        print("Flipped: " + randx);
+        print("Flipped: " + side);
         gameManager._post();
     }
 
     IEnumerator betGemIE()
     {
-        int realtime = realtimeBet / 10;
-        realtime *= coinflipChance; // Count of coinflip chance
+        int winnings = currentBet / 10;
+        winnings *= coinflipChance; // Count of coinflip chance
         getChance();
         yield return new WaitForSeconds(1.31f);
-        int randx = Random.Range(1, 3);
+        int side = Random.Range(1, 3);
 
-        if (randx == 1)
+        if (side == 1)
         {
 
             coin.sprite = sprites[0];
 
-            gameManager.gem += realtime;
-            gameManager.showMessage("You won <color=lime>" + realtime.ToString() + "</color> gems!");
+            gameManager.gem += winnings;
+            gameManager.showMessage("You won <color=lime>" + winnings.ToString() + "</color> gems!");
         }
-        else if (randx >= 2)
+        else if (side >= 2)
         {
             coin.sprite = sprites[1];
-            gameManager.showMessage("You lost <color=lime>" + realtimeBet.ToString() + "</color> gems!");
+            gameManager.showMessage("You lost <color=lime>" + currentBet.ToString() + "</color> gems!");
         }
-        print("Flipped: " + randx);
+        print("Flipped: " + side);
         gameManager._post();
     }
 

@@ -17,8 +17,8 @@ public class dailyReward : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        DateTime m = DateTime.Now;
-        today = m.Year * 10000 + m.Month * 100 + m.Day;
+        DateTime now = DateTime.Now;
+        today = now.Year * 10000 + now.Month * 100 + now.Day;
 
         print(today);
         getData();

@@ -7,19 +7,19 @@ public class language : MonoBehaviour
     public Text[] texts;
     public Text[] lvls;
 
-    int refreg;
+    int nextLang;
     // Start is called before the first frame update
     void Start()
     {
-        refreg = PlayerPrefs.GetInt("lang");
+        nextLang = PlayerPrefs.GetInt("lang");
         setLang();
     }
 
     public void setLang()
     {
-        if(refreg == 0)
+        if(nextLang == 0)
         {
-            refreg = 1;
+            nextLang = 1;
             shop.text = "Shop";
             brawlers.text = "Brawlers";
             boxes.text = "Boxes";
@@ -36,7 +36,7 @@ public class language : MonoBehaviour
         }
         else
         {
-            refreg = 0;
+            nextLang = 0;
             shop.text = "Магазин";
             brawlers.text = "Бравлеры";
             boxes.text = "Сейфы";
@@ -51,6 +51,6 @@ public class language : MonoBehaviour
             lvls[0].text = "НОВЫЙ УРОВЕНЬ!";
             lvls[1].text = "Получить";
         }
-        PlayerPrefs.SetInt("lang", 1 - refreg);
+        PlayerPrefs.SetInt("lang", 1 - nextLang);
     }
 }

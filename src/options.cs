@@ -21,31 +21,31 @@ public class options : MonoBehaviour
         gameManager.sfxs[5].Play();
         panel.SetActive(false);
     }
-    int turn;
+    int musicMuted;
     public Text musicText;
     public void musicOF()
     {
-        if(turn == 1)
+        if(musicMuted == 1)
         {
-            turn = 0;
+            musicMuted = 0;
             gameManager.sfxs[0].mute = false;
             musicText.text = "On";
         }
         else
         {
-            turn = 1;
+            musicMuted = 1;
             gameManager.sfxs[0].mute = true;
             musicText.text = "Off";
         }
     }
 
-    int turns;
+    int soundMuted;
     public Text musicTexta;
     public void soundOff()
     {
-        if (turns == 1)
+        if (soundMuted == 1)
         {
-            turns = 0;
+            soundMuted = 0;
             gameManager.sfxs[1].mute = false;
             gameManager.sfxs[2].mute = false;
             gameManager.sfxs[3].mute = false;
@@ -57,7 +57,7 @@ public class options : MonoBehaviour
         }
         else
         {
-            turns = 1;
+            soundMuted = 1;
             gameManager.sfxs[1].mute = true;
             gameManager.sfxs[2].mute = true;
             gameManager.sfxs[3].mute = true;
