@@ -25,8 +25,7 @@ public class MenuManager : MonoBehaviour
 
     public void ChangePage(int pageIndex)
     {
-        int rand = 0;
-        rand = Random.Range(0, 10);
+        int rand = Random.Range(0, 10);
        if(rand == 2)
         {
             GetComponent<ads>().showIntersitial();

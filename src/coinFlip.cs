@@ -131,7 +131,7 @@ public class coinFlip : MonoBehaviour
         chanceText.text = "Your Reward: <color=yellow>" + coinflipChance.ToString() + "0%</color>";
         if (coinflipChance == 0)
         {
-            PlayerPrefs.SetInt("flipChance", 12);;
+            PlayerPrefs.SetInt("flipChance", 12);
             getChance();
         }
     }

@@ -56,8 +56,8 @@ public class quests : MonoBehaviour
     
     public void getData()
     {
-        statsText[0].text = id[0].ToString() + "/" + 1 + "";
-        fields[0].fillAmount = (float)id[0] / (float)1;
+        statsText[0].text = id[0].ToString() + "/1";
+        fields[0].fillAmount = (float)id[0] / 1;
         for (int a = 1; a <= 2; a++)
         {
             
@@ -69,8 +69,8 @@ public class quests : MonoBehaviour
 
             
             id[a] = PlayerPrefs.GetInt("Quest" + a.ToString());
-            statsText[a].text = id[a].ToString() + "/" + 20 + "";
-            fields[a].fillAmount = (float)id[a] / (float)20;
+            statsText[a].text = id[a].ToString() + "/20";
+            fields[a].fillAmount = (float)id[a] / 20;
         }
 
 
@@ -79,14 +79,14 @@ public class quests : MonoBehaviour
     public void postData()
     {
         
-        statsText[0].text = id[0].ToString() + "/" + 1 + "";
-        fields[0].fillAmount = (float)id[0] / (float)1;
+        statsText[0].text = id[0].ToString() + "/1";
+        fields[0].fillAmount = (float)id[0] / 1;
         for (int a = 1; a <= 2; a++)
         {
 
             PlayerPrefs.SetInt("Quest" + a.ToString(), id[a]);
-            statsText[a].text = id[a].ToString() + "/" + 20 + "";
-            fields[a].fillAmount = (float)id[a] / (float)20;
+            statsText[a].text = id[a].ToString() + "/20";
+            fields[a].fillAmount = (float)id[a] / 20;
         }
 
         

@@ -104,8 +104,7 @@ public class shop : MonoBehaviour
     public void prefsReward()
     {
         // A missing key reads as 0, so the button stays shown until the bonus is taken.
-        int rew = PlayerPrefs.GetInt("reward");
-        if (rew == 1)
+        if (PlayerPrefs.GetInt("reward") == 1)
         {
             this.btnField.SetActive(false);
         }
