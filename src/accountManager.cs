@@ -164,7 +164,7 @@ public partial class accountManager : MonoBehaviour {
 
     bool loaded(WWW www)
     {
-        if (int.TryParse(www.text, out int value)) return true;
+        if (int.TryParse(www.text, out _)) return true;
         loading_Screen.SetActive(false);
         gameManager.showMessage("Could not load the account!");
         return false;
